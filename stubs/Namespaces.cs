@@ -6,3 +6,12 @@ namespace Telbezo.Palplus.Integration.Context
   {
   }
 }
+
+// Stand-in for the WPF Application Framework, which no registry here serves: PalPlusControls imports
+// System.Waf.Applications and takes nothing from it.
+namespace System.Waf.Applications
+{
+  internal static class NamespaceMarker
+  {
+  }
+}

@@ -5,15 +5,21 @@ namespace Telbezo.Palplus.Base
 {
   public class MachineObjectReference
   {
-    public MachineObjectReference(Guid objectId, string objectName)
+    public MachineObjectReference(Guid objectId, string objectName, string address = null)
     {
       this.ObjectId = objectId;
       this.ObjectName = objectName;
+      this.Address = address ?? "/" + objectName;
     }
 
     public Guid ObjectId { get; private set; }
 
     public string ObjectName { get; private set; }
+
+    /// <summary>
+    /// The object's path in the instrument model, its ancestors' names and its own joined by '/'.
+    /// </summary>
+    public string Address { get; private set; }
 
     public override bool Equals(object obj)
     {
@@ -28,7 +34,7 @@ namespace Telbezo.Palplus.Base
 
     public override string ToString()
     {
-      return this.ObjectName;
+      return this.Address;
     }
   }
 }
