@@ -1,7 +1,7 @@
 // Stand-in for the maker's SDK (Telbezo.Palplus.Base.Mathematics): the vector value type of parameters.
 namespace Telbezo.Palplus.Base.Mathematics
 {
-  public class Vector
+  public partial class Vector
   {
   }
 }
