@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel;
 
 namespace Telbezo.Palplus.Integration.Controls.Wpf
@@ -17,6 +18,9 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 		public RackVialItem()
 			{
 			InitializeComponent();
+			// The data context is the vial's Position: selection goes both ways, the mark comes from it.
+			SetBinding(IsSelectedProperty, new Binding("IsSelected") { Mode = BindingMode.TwoWay });
+			SetBinding(IsMarkedProperty, new Binding("IsMarked"));
 			}
 
 		internal static readonly DependencyProperty PositionProperty =

@@ -120,18 +120,12 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
                 this.TrayType.TrayKind == TrayKind.WellPlateCustom)
             {
                 return this.positions.FirstOrDefault(p => p.Column == column && p.Row == row);
-            }else
-            if (this.TrayType.IndexingOrientation == IndexingOrientation.RowMajor)
-            {
-                //Hängt davon ab in welche Richtung indiziert wird.
-                int index = column + (row * this.TrayType.Columns);
-
-                return this[index];
             }
 
-            int indexCol = row + (column * this.TrayType.Rows);
+            // UpdateInternal fills the list row by row in both orientations.
+            int index = column + (row * this.TrayType.Columns);
 
-            return this[indexCol];
+            return this[index];
         }
 
         public IEnumerable<Position> Positions

@@ -7,6 +7,7 @@ using Telbezo.Palplus.PalPlusApi;
 using Telbezo.Palplus.Integration.Driver.Controls;
 using Telbezo.Palplus.Integration.Driver.Controls.TrayConfigurations;
 using Telbezo.Palplus.PalPlusObjects;
+using Telbezo.Palplus.PalPlusObjects.Spezialized;
 using System.Windows.Data;
 
 namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
