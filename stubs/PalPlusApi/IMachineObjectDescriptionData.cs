@@ -8,6 +8,7 @@ namespace Telbezo.Palplus.PalPlusApi
   public interface IMachineObjectDescriptionData
   {
     string Name { get; }
+    string DescriptionName { get; }
     IEnumerable<IParameterDescription> ParameterDescriptions { get; }
     bool HasParameter(string parameterName);
     bool HasCapability(string capability);
