@@ -62,6 +62,8 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
         {
             ShowGeneralCommand = new RelayCommand(ShowGeneral);
             ShowDetailsCommand = new RelayCommand(ShowDetails);
+            okCommand = new DelegateCommand(CloseToolUpdate);
+            cancelCommand = new DelegateCommand(CancelToolUpdate);
             syringes = new ObservableCollection<SyringeType>();
             needleGuideTypes = new ObservableCollection<NeedleGuideTypeOption>();
             adapterTypes = new ObservableCollection<GripperTool>();

@@ -394,6 +394,13 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
             this.OnPropertyChanged(() => this.GeneralSmartSyringeParameters);
         }
 
+        /// <summary>
+        /// The status view only shows the tool; it has nothing to save.
+        /// </summary>
+        protected internal override void SaveModelIntoControlConfiguration()
+        {
+        }
+
         public void UpdateParameterForTool(Guid smartObjectId, Guid toolObjectId, Guid toolControlObjectId, object eDict)
         {
             // for each tool controller (robot arm) the update message is separate.
