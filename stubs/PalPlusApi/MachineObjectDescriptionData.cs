@@ -20,6 +20,11 @@ namespace Telbezo.Palplus.PalPlusApi
 
     public string Name { get; private set; }
 
+    public string DescriptionName
+    {
+      get { return this.Name; }
+    }
+
     public IEnumerable<IParameterDescription> ParameterDescriptions
     {
       get { return this.parameterDescriptions; }

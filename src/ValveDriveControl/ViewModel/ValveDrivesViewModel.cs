@@ -127,13 +127,6 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.ViewModel
         }
 
         /// <summary>
-        /// The diagram only shows the instrument: it has nothing to save.
-        /// </summary>
-        protected internal override void SaveModelIntoControlConfiguration()
-        {
-        }
-
-        /// <summary>
         /// Places the drives as the configuration arranges them; a drive it does not arrange goes into the first row
         /// after its last column. Then draws the configuration's connections.
         /// </summary>

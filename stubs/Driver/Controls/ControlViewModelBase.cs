@@ -6,7 +6,12 @@ namespace Telbezo.Palplus.Integration.Driver.Controls
   {
     protected internal abstract void LoadModelFromControlConfiguration();
 
-    protected internal abstract void SaveModelIntoControlConfiguration();
+    /// <summary>
+    /// A view model that only shows its configuration has nothing to save.
+    /// </summary>
+    protected internal virtual void SaveModelIntoControlConfiguration()
+    {
+    }
   }
 
   public abstract class ControlViewModelBase<T> : ControlViewModelBase where T : ControlConfiguration
