@@ -14,13 +14,6 @@ namespace Telbezo.Palplus.Presentation.Common
   }
 }
 
-namespace Telbezo.Palplus.PalPlusObjects.Drivers.Valvedrive
-{
-  internal static class TrayNamespaceMarker
-  {
-  }
-}
-
 namespace Telbezo.Palplus.PalPlusObjects.Sampler
 {
   internal static class TrayNamespaceMarker

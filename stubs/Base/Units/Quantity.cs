@@ -17,10 +17,5 @@ namespace Telbezo.Palplus.Base.Units
     {
       get { return this.Unit.ConvertToSI(this.ValueUnit); }
     }
-
-    public override string ToString()
-    {
-      return this.ValueUnit + " " + this.Unit.UnitSymbol;
-    }
   }
 }

@@ -11,10 +11,7 @@ namespace Telbezo.Palplus.Base.Units
       { "m", new Unit("m", 1) },
       { "mm", new Unit("mm", 1e-3) },
       { "µL", new Unit("µL", 1e-9) },
-      { "mL", new Unit("mL", 1e-6) },
       { "N", new Unit("N", 1) },
-      { "s", new Unit("s", 1) },
-      { "°C", new Unit("°C", 1, 273.15) },
     };
 
     public static Unit GetUnit(string unitSymbol)

@@ -40,11 +40,6 @@ namespace Telbezo.Palplus.Integration.Driver.Implementation
       return parts.Length == 3 && parts[1].StartsWith("Slot") && int.TryParse(parts[1].Substring(4), out slotIndex) && int.TryParse(parts[2], out index);
     }
 
-    public override string ToString()
-    {
-      return this.Holder.Name + ":Slot" + this.SlotIndex + ":" + this.Index;
-    }
-
     private class ModuleReference : IModuleReference
     {
       public ModuleReference(MachineObjectReference reference)
