@@ -62,11 +62,12 @@ namespace PalPlusControls.Example
       // The valve drives control only shows the drives and the saved tubing: it has nothing to save.
       valveDrives.SetConfiguration(valves);
 
-      // OK in the tool configuration saves the chosen syringe. At the wizard's end the host saves the tool configuration
-      // of its last step; a wizard closed early has not finished.
+      // OK in the tool configuration saves the chosen syringe where the control says it can be saved (a tool that is not
+      // mounted is read-only). At the wizard's end the host saves the tool configuration of its last step; a wizard
+      // closed early has not finished.
       this.toolConfiguration.InputFinished += (sender, e) =>
       {
-        if (e.DialogResult == DialogResult.OK)
+        if (e.DialogResult == DialogResult.OK && this.toolConfiguration.CanSave)
         {
           this.toolConfiguration.Configuration.Save();
         }

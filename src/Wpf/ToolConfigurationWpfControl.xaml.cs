@@ -9,7 +9,7 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 {
     /// <summary>
     /// Shows a tool update configuration through a ToolUpdateSourceViewModel and reports OK or Cancel through
-    /// OnFinishInput.
+    /// OnFinishInput; the OK and Cancel buttons show only where OnFinishInput is set.
     /// </summary>
     public partial class ToolConfigurationWpfControl : UserControl
     {
@@ -20,6 +20,11 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
         /// Relays the view model's can-save signal: EventArgs.Empty means saveable, null means not.
         /// </summary>
         public event EventHandler UpdateCanSaveEventHandler;
+
+        /// <summary>
+        /// Relays the view model's signal that a save failed.
+        /// </summary>
+        public event EventHandler SaveErrorEventHandler;
 
         public ToolConfigurationWpfControl()
         {
@@ -37,8 +42,10 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
             set
             {
                 viewModel.UpdateCanSaveEventHandler -= ViewModel_UpdateCanSaveEventHandler;
+                viewModel.SaveErrorEventHandler -= ViewModel_SaveErrorEventHandler;
                 viewModel = new ToolUpdateSourceViewModel { OnFinishInput = onFinishInput };
                 viewModel.UpdateCanSaveEventHandler += ViewModel_UpdateCanSaveEventHandler;
+                viewModel.SaveErrorEventHandler += ViewModel_SaveErrorEventHandler;
                 viewModel.ControlConfiguration = value;
                 this.DataContext = viewModel;
             }
@@ -56,6 +63,7 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
             {
                 onFinishInput = value;
                 viewModel.OnFinishInput = value;
+                finishButtons.Visibility = value == null ? Visibility.Collapsed : Visibility.Visible;
             }
         }
 
@@ -74,6 +82,15 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
         private void ViewModel_UpdateCanSaveEventHandler(object sender, EventArgs e)
         {
             var handler = UpdateCanSaveEventHandler;
+            if (handler != null)
+            {
+                handler(this, e);
+            }
+        }
+
+        private void ViewModel_SaveErrorEventHandler(object sender, EventArgs e)
+        {
+            var handler = SaveErrorEventHandler;
             if (handler != null)
             {
                 handler(this, e);

@@ -29,11 +29,17 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.Forms
             // The inner control's can-save signal is relayed through this control's own
             // UpdateCanSaveEventHandler.
             _wpfControl.UpdateCanSaveEventHandler += ToolConfigurationControl_UpdateCanSaveEventHandler;
+            _wpfControl.SaveErrorEventHandler += ToolConfigurationControl_SaveErrorEventHandler;
         }
 
         void ToolConfigurationControl_UpdateCanSaveEventHandler(object sender, EventArgs e)
         {
             OnUpdateCanSaveEventHandler(e);
+        }
+
+        void ToolConfigurationControl_SaveErrorEventHandler(object sender, EventArgs e)
+        {
+            OnSaveErrorEventHandler(e);
         }
 
         /// <summary>

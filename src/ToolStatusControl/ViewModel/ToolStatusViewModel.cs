@@ -305,6 +305,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
             this.IsGeneric = this.ControlConfiguration.IsGenericTool;
             this.IsTemperatureTool = this.ControlConfiguration.HasTemperatureControl;
             this.Tool = new Tool(toolMachineObject);
+            this.ToolName = toolMachineObject.Name;
 
             string description = string.Empty;
             if (smartMachineObject != null)
@@ -466,7 +467,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
                                 var quantity = new Quantity(
                                    parameterViewModel.ParameterDescription.Unit.ConvertFromSI(Convert.ToDouble(viewModelValue)),
                                     ((QuantitySyringeParameterViewModel)parameterViewModel).Unit);
-                                ((QuantitySyringeParameterViewModel)parameterViewModel).ParameterValue = quantity.ValueSI;
+                                ((QuantitySyringeParameterViewModel)parameterViewModel).SetInitialValue(quantity);
                             }
                         }
                     }
