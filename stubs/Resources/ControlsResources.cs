@@ -4,22 +4,8 @@ namespace Telbezo.Palplus.Resources
   public static class ControlsResources
   {
     public static string ToolConfiguration_AdapterTypeGroupHeader => "Adapter Type";
-    public static string ToolConfiguration_ButtonTextMove => "Move";
-    public static string ToolConfiguration_ButtonTextNext => "Next";
-    public static string ToolConfiguration_ButtonTextOk => "OK";
-    public static string ToolConfiguration_ButtonTextPrevious => "Previous";
     public static string ToolConfiguration_Error_NoTool => "No tool is mounted.";
     public static string ToolConfiguration_Error_NoTool_Header => "No Tool";
-    public static string ToolConfiguration_InfoText => "Check the tool configuration and confirm it with OK.";
-    public static string ToolConfiguration_InfoTextReadonly => "The tool configuration can only be viewed.";
-    public static string ToolConfiguration_MessageStateConnected => "Connected.";
-    public static string ToolConfiguration_MessageStateConnecting => "Connecting...";
-    public static string ToolConfiguration_MessageStateConnectionFailed => "Connection failed: ";
-    public static string ToolConfiguration_MessageStateHomedRobot => "Robot homed.";
-    public static string ToolConfiguration_MessageStateHomingAxis => "Homing axis...";
-    public static string ToolConfiguration_MessageStateMovingExchangePosition => "Moving to the exchange position...";
-    public static string ToolConfiguration_MessageStateMovingHome => "Moving home...";
-    public static string ToolConfiguration_MessageStateNotConnected => "Not connected.";
     public static string ToolConfiguration_NeedleGroupHeader => "Needle Type";
     public static string ToolConfiguration_SyringeGroupHeader => "Syringe Type";
     public static string Tray_SelectionMode_ByColumn => "By Column";

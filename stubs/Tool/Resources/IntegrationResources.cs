@@ -1,34 +1,33 @@
-// Stand-in for the maker's SDK (Telbezo.Palplus.Integration.Resources): the integration's names for the texts and
-// pictures of the syringe exchange wizard. They give the ones of Telbezo.Palplus.Resources.
+// Stand-in for the maker's SDK (Telbezo.Palplus.Integration.Resources): the texts of the syringe exchange wizard, and
+// the integration's names for its pictures, which are the ones of Telbezo.Palplus.Resources.
 using System.Windows.Media.Imaging;
-using Texts = global::Telbezo.Palplus.Resources;
 using Images = global::Telbezo.Palplus.Resources.ResourcesWpfMapper;
 
 namespace Telbezo.Palplus.Integration.Resources
 {
   public static class ControlsResources
   {
-    public static string ToolConfiguration_ButtonTextMove => Texts.ControlsResources.ToolConfiguration_ButtonTextMove;
-    public static string ToolConfiguration_ButtonTextNext => Texts.ControlsResources.ToolConfiguration_ButtonTextNext;
-    public static string ToolConfiguration_ButtonTextOk => Texts.ControlsResources.ToolConfiguration_ButtonTextOk;
-    public static string ToolConfiguration_ButtonTextPrevious => Texts.ControlsResources.ToolConfiguration_ButtonTextPrevious;
-    public static string ToolConfiguration_InfoText => Texts.ControlsResources.ToolConfiguration_InfoText;
-    public static string ToolConfiguration_InfoTextReadonly => Texts.ControlsResources.ToolConfiguration_InfoTextReadonly;
-    public static string ToolConfiguration_MessageStateConnected => Texts.ControlsResources.ToolConfiguration_MessageStateConnected;
-    public static string ToolConfiguration_MessageStateConnecting => Texts.ControlsResources.ToolConfiguration_MessageStateConnecting;
-    public static string ToolConfiguration_MessageStateConnectionFailed => Texts.ControlsResources.ToolConfiguration_MessageStateConnectionFailed;
-    public static string ToolConfiguration_MessageStateHomedRobot => Texts.ControlsResources.ToolConfiguration_MessageStateHomedRobot;
-    public static string ToolConfiguration_MessageStateHomingAxis => Texts.ControlsResources.ToolConfiguration_MessageStateHomingAxis;
-    public static string ToolConfiguration_MessageStateMovingExchangePosition => Texts.ControlsResources.ToolConfiguration_MessageStateMovingExchangePosition;
-    public static string ToolConfiguration_MessageStateMovingHome => Texts.ControlsResources.ToolConfiguration_MessageStateMovingHome;
-    public static string ToolConfiguration_MessageStateNotConnected => Texts.ControlsResources.ToolConfiguration_MessageStateNotConnected;
+    public static string ToolConfiguration_ButtonTextMove => "Move";
+    public static string ToolConfiguration_ButtonTextNext => "Next";
+    public static string ToolConfiguration_ButtonTextOk => "OK";
+    public static string ToolConfiguration_ButtonTextPrevious => "Previous";
+    public static string ToolConfiguration_InfoText => "Check the tool configuration and confirm it with OK.";
+    public static string ToolConfiguration_InfoTextReadonly => "The tool configuration can only be viewed.";
+    public static string ToolConfiguration_MessageStateConnected => "Connected.";
+    public static string ToolConfiguration_MessageStateConnecting => "Connecting...";
+    public static string ToolConfiguration_MessageStateConnectionFailed => "Connection failed: ";
+    public static string ToolConfiguration_MessageStateHomedRobot => "Robot homed.";
+    public static string ToolConfiguration_MessageStateHomingAxis => "Homing axis...";
+    public static string ToolConfiguration_MessageStateMovingExchangePosition => "Moving to the exchange position...";
+    public static string ToolConfiguration_MessageStateMovingHome => "Moving home...";
+    public static string ToolConfiguration_MessageStateNotConnected => "Not connected.";
   }
 
   public static class TerminalResources
   {
-    public static string InfoText_ChangeSyringeSimple => Texts.TerminalResources.InfoText_ChangeSyringeSimple;
-    public static string InfoText_ChangeToolManually => Texts.TerminalResources.InfoText_ChangeToolManually;
-    public static string InfoText_ChangeToolManuallyBasic => Texts.TerminalResources.InfoText_ChangeToolManuallyBasic;
+    public static string InfoText_ChangeSyringeSimple => "Exchange the syringe.";
+    public static string InfoText_ChangeToolManually => "Move the arm to the exchange position to change the tool by hand.";
+    public static string InfoText_ChangeToolManuallyBasic => "Exchange the tool, then go on.";
   }
 
   /// <summary>
