@@ -14,22 +14,12 @@ namespace Telbezo.Palplus.Integration.Controls
 
     public DelegateCommand(Action<object> execute, Func<object, bool> canExecute = null)
     {
-      if (execute == null)
-      {
-        throw new ArgumentNullException("execute");
-      }
-
       this.execute = execute;
       this.canExecute = canExecute;
     }
 
     public DelegateCommand(Action<DelegateCommand, object> execute)
     {
-      if (execute == null)
-      {
-        throw new ArgumentNullException("execute");
-      }
-
       this.execute = parameter => execute(this, parameter);
     }
 

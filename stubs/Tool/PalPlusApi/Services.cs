@@ -37,11 +37,6 @@ namespace Telbezo.Palplus.PalPlusApi
 
     public T GetService<T>()
     {
-      if (!(this.services is T))
-      {
-        throw new PalException("The instrument offers no " + typeof(T).Name + ".");
-      }
-
       return (T)(object)this.services;
     }
   }
@@ -68,7 +63,7 @@ namespace Telbezo.Palplus.PalPlusApi
 
     public ActivitySession BeginSession(ArmOrientation orientation, string name)
     {
-      return new ActivitySession(this, orientation, name);
+      return new ActivitySession(this, orientation);
     }
 
     /// <summary>

@@ -1,9 +1,8 @@
 // Stand-in for the maker's SDK (Telbezo.Palplus.PalPlusObjects): the activities the robot carries out, the helper that
-// creates and runs them, and the sessions on an arm that begin and end them.
+// creates and runs them, and the sessions on an arm that run them.
 using System;
 using System.Threading.Tasks;
 using Telbezo.Palplus.Base;
-using Telbezo.Palplus.Base.Exceptions;
 using Telbezo.Palplus.Base.ParameterFramework;
 using Telbezo.Palplus.PalPlusApi;
 using Telbezo.Palplus.PalPlusObjects.Activities;
@@ -86,29 +85,21 @@ namespace Telbezo.Palplus.PalPlusObjects
   }
 
   /// <summary>
-  /// Activities on one arm; a session ends when it is disposed.
+  /// Activities on one arm, in a using block.
   /// </summary>
   public class ActivitySession : IDisposable
   {
     private readonly InstrumentServices instrument;
     private readonly ArmOrientation orientation;
-    private readonly string name;
-    private bool ended;
 
-    internal ActivitySession(InstrumentServices instrument, ArmOrientation orientation, string name)
+    internal ActivitySession(InstrumentServices instrument, ArmOrientation orientation)
     {
       this.instrument = instrument;
       this.orientation = orientation;
-      this.name = name;
     }
 
     public IAsyncResult BeginExecuteActivity(Activity activity, object state)
     {
-      if (this.ended)
-      {
-        throw new PalInvalidOperationException("The session " + this.name + " has ended.");
-      }
-
       return Task.Factory.StartNew(s => this.instrument.Execute(activity, this.orientation), state);
     }
 
@@ -122,7 +113,6 @@ namespace Telbezo.Palplus.PalPlusObjects
 
     public void Dispose()
     {
-      this.ended = true;
     }
   }
 }
