@@ -1,5 +1,6 @@
 // The library's example: the small instrument the example host shows, built as an in-memory instrument model with the
 // stand-in (stubs/). A real host gets this model from the instrument.
+using System.Linq;
 using Telbezo.Palplus.Base;
 using Telbezo.Palplus.Base.Mathematics;
 using Telbezo.Palplus.Base.ParameterFramework;
@@ -27,12 +28,13 @@ namespace PalPlusControls.Example
       "</TubingConfiguration>";
 
     /// <summary>
-    /// The instrument: a robot whose left arm holds a syringe tool, two syringe types, a tray holder of three slots
-    /// (the first holds a 54-vial rack), the rack and vial types, and two valve drives. The tool is the one mounted.
+    /// The instrument: a robot whose left arm holds a syringe tool with a smart syringe, two syringe types, a tray holder
+    /// of three slots (the first holds a 54-vial rack), the rack and vial types, and two valve drives. The tool is the
+    /// one mounted.
     /// </summary>
     public static MachineObjectData Build(out MachineObjectData tool)
     {
-      var instrument = new MachineObjectData("PAL", Describe("InstrumentDescription"));
+      var instrument = new MachineObjectData("Instrument", Describe("InstrumentDescription"));
 
       // The syringe of the left arm is changed by hand: the syringe exchange wizard moves the arm and homes it.
       var robot = Add(instrument, "Robot", Describe("RobotDescription", Parameter("ToolHandlingLeft", ToolHandlingBehavior.Manual)));
@@ -41,11 +43,23 @@ namespace PalPlusControls.Example
       var syringeType = Describe("SyringeTypeDescription", Parameter("SyringeVolume", 0.0, "µL"), Parameter("NeedleLength", 0.0, "mm"));
       var syringe = Add(instrument, "10 µL", syringeType, "SyringeVolume", 10e-9, "NeedleLength", 0.057);
       Add(instrument, "100 µL", syringeType, "SyringeVolume", 100e-9, "NeedleLength", 0.057);
-      var toolDescription = new MachineObjectDescriptionData("ToolLiquidD7_57Description", new[] { Parameter("SyringeType", (MachineObjectReference)null) }, "ITool", "IToolFluid");
-      tool = Add(arm, "LS1", toolDescription, "SyringeType", syringe.GetReference());
+
+      // The smart syringe's parameters; the tool carries them too, where they are edited.
+      var smartParameters = new[]
+      {
+        Choice("SyringeStatus", "New", "In Use", "Expired"), Parameter("MaximumStrokesCount", 1000), Parameter("ExpiryDuration", 365),
+        Parameter("UserDescription1", string.Empty), Parameter("UserDescription2", string.Empty)
+      };
+      var toolDescription = new MachineObjectDescriptionData("ToolLiquidD7_57Description", smartParameters.Concat(new[]
+      {
+        Parameter("SyringeType", (MachineObjectReference)null), Parameter("Location", "RobotArmLeft"), Parameter("Length", 0.0, "mm"),
+        Choice("NeedleGuideType", "Standard", "Narrow")
+      }), "ITool", "IToolFluid");
+      tool = Add(arm, "Tool 1", toolDescription, "SyringeType", syringe.GetReference(), "Length", 0.057);
+      Add(tool, "Smart Syringe", new MachineObjectDescriptionData("SmartSyringeDescription", smartParameters));
 
       var vial = Add(instrument, "2 mL Vial", VialType.Description, "Diameter", 0.0118);
-      var rack = Add(instrument, "VT54", RackTypeRectangle.Description,
+      var rack = Add(instrument, "Rack 54", RackTypeRectangle.Description,
         "Columns", 9, "Rows", 6, "SlotSpan", 1, "CavityDiameter", 0.012, "LengthX", 0.127, "LengthY", 0.0857,
         "TotalColumnLengthX", 0.104, "TotalRowLengthY", 0.065, "IndexingOrientation", IndexingOrientation.RowMajor,
         "FirstSampleOffset", new Vector(0.0115, 0.0105));
@@ -71,6 +85,20 @@ namespace PalPlusControls.Example
     private static ParameterDescription Parameter<T>(string name, T defaultValue, string unitSymbol = null)
     {
       return new ParameterDescription(name, typeof(T)) { DefaultValue = defaultValue, Unit = unitSymbol == null ? null : UnitPool.GetUnit(unitSymbol) };
+    }
+
+    /// <summary>
+    /// An enumeration parameter whose options have the values 0, 1, ... in the order given; it starts at the first.
+    /// </summary>
+    private static ParameterDescription Choice(string name, params string[] options)
+    {
+      var values = new EnumerationValues();
+      for (int i = 0; i < options.Length; i++)
+      {
+        values.Add(options[i], i);
+      }
+
+      return new ParameterDescription(name, typeof(int)) { DefaultValue = 0, EnumValues = values };
     }
 
     /// <summary>

@@ -4,6 +4,7 @@
 // with .NET Framework 4.8; elsewhere the example only builds.
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
 using Telbezo.Palplus.Integration.Controls.ToolControls.Forms;
@@ -44,8 +45,11 @@ namespace PalPlusControls.Example
       this.Size = new System.Drawing.Size(1000, 700);
       var instrument = ExampleInstrument.Build(out var tool);
 
-      // The tool controls read the tool by its address; the wizard runs on the instrument model itself (offline).
-      var tools = new UserControlDataPacket(instrument, new Dictionary<string, object> { { "Tool", tool.GetReference().Address }, { "IsOfflineSimulation", true } });
+      // The tool controls read the tool by its address. The wizard connects to the instrument's server at the host
+      // address of the example's settings (App.config): the example serves its instrument there with the stand-in server.
+      var server = new HostAddress(TransportProtocol.Tcp, ConfigurationManager.AppSettings["InstrumentHost"], int.Parse(ConfigurationManager.AppSettings["InstrumentPort"]));
+      InstrumentServer.Serve(server, instrument);
+      var tools = new UserControlDataPacket(instrument, new Dictionary<string, object> { { "Tool", tool.GetReference().Address }, { "HostAddress", server } });
       this.trays = new UserControlDataPacket(instrument);
       var valves = new UserControlDataPacket(instrument, new Dictionary<string, object> { { "TubingConfigurations", new[] { ExampleInstrument.TubingConfiguration } } });
 
