@@ -48,7 +48,7 @@ namespace PalPlusControls.Tests.Tool
     {
       var viewModel = new ToolStatusViewModel();
       var arm = new MachineObjectData("RobotArmLeft", new MachineObjectDescriptionData("RobotArmDescription", new IParameterDescription[0]));
-      var tool = arm.AddChild(new MachineObjectData("LS1", new MachineObjectDescriptionData("ToolLiquidDescription", new IParameterDescription[0], "ITool")));
+      var tool = arm.AddChild(new MachineObjectData("Tool 1", new MachineObjectDescriptionData("ToolLiquidDescription", new IParameterDescription[0], "ITool")));
 
       viewModel.Update(Package(new ControlDataCollectorRow(new Dictionary<object, object> { { "Tool", tool } }, ToolChanged)));
       Assert.Null(viewModel.Header);
