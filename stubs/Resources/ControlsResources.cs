@@ -27,6 +27,7 @@ namespace Telbezo.Palplus.Resources
     public static string Tray_SelectionMode_InSequence => "In Sequence";
     public static string Tray_SelectionMode_ShortestX => "Shortest Path X";
     public static string Tray_SelectionMode_ShortestY => "Shortest Path Y";
+    public static string ValveDrives_Error_NotOnInstrument => "Not on the instrument: ";
     public static string ValveDrives_Legend_Capillary => "Capillary";
     public static string ValveDrives_Legend_Column => "Column";
     public static string ValveDrives_Legend_ColumnDetector => "Column + Detector";

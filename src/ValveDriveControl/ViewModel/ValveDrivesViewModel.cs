@@ -7,6 +7,7 @@ using Telbezo.Palplus.Integration.Controls.ValveDriveControl.Model;
 using Telbezo.Palplus.Integration.Driver.Controls;
 using Telbezo.Palplus.Integration.Driver.Controls.Collectors;
 using Telbezo.Palplus.Integration.Driver.Controls.ValveDriveConfigurations;
+using Telbezo.Palplus.Resources;
 
 namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.ViewModel
 {
@@ -215,7 +216,7 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.ViewModel
             {
                 FindPort(connection.TargetParentObject, connection.TargetChildObject, ports, missing);
             }
-            connection.ErrorMarker = missing.Count == 0 ? string.Empty : "Not on the instrument: " + string.Join(", ", missing);
+            connection.ErrorMarker = missing.Count == 0 ? string.Empty : ControlsResources.ValveDrives_Error_NotOnInstrument + string.Join(", ", missing);
             connection.ConnectionColor = missing.Count == 0 ? Line.DefaultLineColor : Line.ErrorLineColor;
 
             connection.Lines.Clear();
