@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Xml.Linq;
 using Telbezo.Palplus.Integration.Controls.ValveDriveControl.Model;
@@ -19,16 +18,11 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.XML
     public static class ConfigParser
     {
         /// <summary>
-        /// Throws on malformed XML, another root element, a missing Row or Column, a port that is not a number, and a
-        /// connection without a Type.
+        /// Throws on malformed XML, a missing Row or Column and a port that is not a number.
         /// </summary>
         public static ConfigurationData ParseConfiguration(string configuration)
         {
             var root = XElement.Parse(configuration);
-            if (root.Name != "TubingConfiguration")
-            {
-                throw new FormatException("Not a tubing configuration: " + root.Name);
-            }
 
             return new ConfigurationData
             {
@@ -42,7 +36,7 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.XML
                 ConnectionConfigurations = root.Elements("Connection").Select(connection => new Connection(
                     (string) connection.Attribute("StartValveDrive") ?? string.Empty, (int?) connection.Attribute("StartPort"),
                     (string) connection.Attribute("TargetValveDrive") ?? string.Empty, (int?) connection.Attribute("TargetPort"),
-                    (string) connection.Attribute("Type") ?? throw new FormatException("A connection has no Type."))).ToList(),
+                    (string) connection.Attribute("Type"))).ToList(),
                 IsValid = true
             };
         }
