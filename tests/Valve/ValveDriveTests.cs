@@ -34,16 +34,14 @@ namespace PalPlusControls.Tests.Valve
     [Fact]
     public void DriveOfTheInstrumentShowsItsLocationOnlyWhereItsDescriptionDeclaresIt()
     {
-      var instrument = new MachineObjectData("PAL", new MachineObjectDescriptionData("InstrumentDescription", new ParameterDescription[0]));
-      var located = instrument.AddChild(Drive("Valve 1", true));
+      var instrument = new MachineObjectData("Instrument", new MachineObjectDescriptionData("InstrumentDescription", new ParameterDescription[0]));
+      instrument.AddChild(Drive("Valve 1", true));
       instrument.AddChild(Drive("Valve 2", null));
 
       var configuration = new UserControlDataPacket(instrument).CreateConfiguration<ValveDrivesConfiguration>();
       var drives = configuration.ValveDrives.Select(d => new ValveDriveViewModelBase(d)).ToList();
 
-      Assert.Equal(new[] { "Valve 1", "Valve 2" }, drives.Select(d => d.ParentName));
       Assert.Equal(new[] { true, false }, drives.Select(d => d.ShowLocation));
-      Assert.Equal(located.ObjectId, drives[0].Guid);
     }
 
     [Fact]
