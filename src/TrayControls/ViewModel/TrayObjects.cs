@@ -119,14 +119,15 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
         }
         
         /// <summary>
-        /// Created on first use as an ObservableCollection, so bound lists follow additions. The
-        /// new entry becomes the selected one.
+        /// Created on first use as an ObservableCollection, notified as History, so bound lists
+        /// follow additions. The new entry becomes the selected one.
         /// </summary>
         internal void AddHistory(SamplePositionHistory historyEntry)
         {
             if (history == null)
             {
                 history = new ObservableCollection<SamplePositionHistory>();
+                Notify("History");
             }
 
             this.history.Add(historyEntry);
