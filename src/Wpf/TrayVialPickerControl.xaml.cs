@@ -41,12 +41,13 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 		}
 
 		/// <summary>
-		/// The picked positions by holder, slot and index.
+		/// The picked positions by holder, slot and index; with MultiSelection false, those of the selected holder
+		/// only.
 		/// </summary>
 		public IEnumerable<ISamplePosition> GetSelectedVialsPositions()
 		{
-			return ViewModel.Holders.SelectMany(h => h.TraysOfSlots).SelectMany(t => t.Positions).Where(p => p.IsSelected)
-				.Select(p => p.ToSamplePosition()).ToList();
+			return ViewModel.Holders.Where(h => MultiSelection || h == ViewModel.SelectedHolder).SelectMany(h => h.TraysOfSlots)
+				.SelectMany(t => t.Positions).Where(p => p.IsSelected).Select(p => p.ToSamplePosition()).ToList();
 		}
 
 		/// <summary>
