@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Controls;
 using Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel;
 using Telbezo.Palplus.Integration.Driver;
 using Telbezo.Palplus.Integration.Driver.Controls;
@@ -19,6 +21,11 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 		}
 
 		public TrayViewModel ViewModel { get; private set; }
+
+		/// <summary>
+		/// Raised when the holder or slot shown changes, by the user or the host.
+		/// </summary>
+		public event EventHandler SelectedSlotChanged;
 
 		/// <summary>
 		/// The one-based slot of the selected holder's selected tray, 0 without one.
@@ -67,6 +74,11 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 				SelectedTrayHolder = first.Holder.Name;
 				SelectedSlot = first.SlotIndex;
 			}
+		}
+
+		private void HandleSelectionChanged(object sender, SelectionChangedEventArgs e)
+		{
+			SelectedSlotChanged?.Invoke(this, EventArgs.Empty);
 		}
 	}
 }

@@ -27,6 +27,8 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
             InitializeComponent();
             // Set after InitializeComponent, because it forwards to the control created there.
             MultiSelection = false;
+            // The title follows the holder and slot picked in the control as well.
+            control.SelectedSlotChanged += (sender, e) => UpdateTitle();
         }
 
         /// <summary>
@@ -67,7 +69,7 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
         /// <param name="configurationPackage">The configuration package.</param>
         public void SetConfiguration(UserControlDataPacket configurationPackage)
         {
-            // Unlike the slot and holder setters, this does not refresh the title.
+            // The title follows the holder and slot the control then shows.
             this.control.SetConfiguration(configurationPackage);
         }
 
