@@ -111,6 +111,9 @@ namespace Telbezo.Palplus.PalPlusObjects
       ((Task)result).GetAwaiter().GetResult();
     }
 
+    /// <summary>
+    /// The in-memory instrument keeps no state for a session, so ending one releases nothing.
+    /// </summary>
     public void Dispose()
     {
     }
