@@ -15,7 +15,8 @@ namespace Telbezo.Palplus.Integration.Controls.Base
     {
         /// <summary>
         /// Static list shared by all blocks and also used as the lock, so adding or removing a
-        /// block and updating the cursor happen as one step.
+        /// block and updating the cursor happen as one step. Off the UI thread the update is posted
+        /// and takes the state from the count when it runs.
         /// </summary>
         private static readonly List<WaitCursorBlock> _waitCursors = new List<WaitCursorBlock>();
         private static Form _form;
@@ -43,7 +44,13 @@ namespace Telbezo.Palplus.Integration.Controls.Base
             }
         }
 
-        private delegate void dSetState(bool busy);
+        private void SetStateFromCount()
+        {
+            lock (_waitCursors)
+            {
+                SetState(_waitCursors.Count > 0);
+            }
+        }
 
         public WaitCursorBlock()
         {
@@ -60,8 +67,9 @@ namespace Telbezo.Palplus.Integration.Controls.Base
             {
                 if (_form.InvokeRequired)
                 {
-                    // Runs again on the form's UI thread and waits until the cursor has changed.
-                    _form.Invoke(new dSetState(SetState), new object[] { busy });
+                    // Runs again on the form's UI thread without waiting, so a worker never holds the
+                    // lock while the UI thread waits for it. The state is read from the count there.
+                    _form.BeginInvoke(new Action(SetStateFromCount));
                     return;
                 }
 
@@ -71,7 +79,7 @@ namespace Telbezo.Palplus.Integration.Controls.Base
             {
                 if (!_dispatcher.CheckAccess())
                 {
-                    _dispatcher.Invoke(new dSetState(SetState), new object[] { busy });
+                    _dispatcher.BeginInvoke(new Action(SetStateFromCount));
                     return;
                 }
 

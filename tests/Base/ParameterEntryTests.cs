@@ -47,6 +47,12 @@ namespace PalPlusControls.Tests.Base
     }
 
     [Fact]
+    public void BooleanValueIsReadBackAsItWasSet()
+    {
+      Assert.Equal(true, Create(new ParameterDescription("IsHeated", typeof(bool)), true).GetValue());
+    }
+
+    [Fact]
     public void QuantityIsShownInTheDescriptionUnitRoundedToTwoDecimals()
     {
       var microlitre = UnitPool.GetUnit("µL");

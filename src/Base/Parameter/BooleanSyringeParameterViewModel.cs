@@ -32,13 +32,14 @@ namespace Telbezo.Palplus.Integration.Controls.Base.Parameter
     /// <returns>System.Object.</returns>
     public override object GetValue()
     {
-      // Returns null while no value is set.
-      if (this.ParameterValue != null)
+      // An option name picked from EnumValues is looked up; the bool set by SetInitialValue, or
+      // null while no value is set, is returned as it is.
+      if (this.ParameterValue is string)
       {
         return this.ParameterDescription.EnumValues.GetValueByOptionName((string)this.ParameterValue);
       }
 
-      return null;
+      return this.ParameterValue;
     }
 
     public override bool CheckInputValue()

@@ -42,10 +42,10 @@ namespace Telbezo.Palplus.Integration.Controls.Base.Parameter
         }
 
       }
-      catch (Exception)
+      catch (Exception ex)
       {
 
-        throw new InvalidCastException("Value of parameter " + ParameterDescription.Name + " is not an integer.");
+        throw new InvalidCastException("Value of parameter " + ParameterDescription.Name + " is not an integer.", ex);
       }
 
       return parsedValue;
