@@ -115,6 +115,7 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
                     toolSmartSyringe.UpdateCanSaveEventHandler += UpdateSaveButtonForToolConfiguration;
                     viewModel.OnFinalStateDone = this.OnFinished;
                 }
+                viewModel.ToolInfoUpdatedHandler -= ViewModel_ToolInfoUpdatedHandler;
                 viewModel.ToolInfoUpdatedHandler += ViewModel_ToolInfoUpdatedHandler;
             }
         }
@@ -130,6 +131,7 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
                     toolConfigurationControl.Configuration = Configuration.ToolConfiguration;
                 }
 
+                toolSmartSyringe.UpdateCanSaveEventHandler -= UpdateSaveButtonForToolConfiguration;
                 toolSmartSyringe = (ToolUpdateSourceViewModel)((Telbezo.Palplus.Integration.Driver.Controls.ControlConfiguration)toolConfigurationControl.Configuration).ViewModel;
                 ViewModel.IsToolEnabled = toolSmartSyringe.IsToolEnabled;
                 toolSmartSyringe.UpdateCanSaveEventHandler += UpdateSaveButtonForToolConfiguration;

@@ -27,12 +27,29 @@ namespace PalPlusControls.Tests.Tool
     }
 
     [Fact]
+    public void SwitchingTabsAnnouncesWhetherTheGeneralPageIsEditable()
+    {
+      var dialog = new ToolUpdateSourceViewModel();
+      var changed = new List<string>();
+      dialog.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+
+      dialog.ShowDetailsCommand.Execute(null);
+
+      Assert.False(dialog.IsShowingEditableGeneral);
+      Assert.Contains("IsShowingEditableGeneral", changed);
+      Assert.Contains("IsShowingDetails", changed);
+    }
+
+    [Fact]
     public void WizardStepsMoveOnlyByTheirLinksAndNeverWhileBusy()
     {
       var wizard = new SyringeExchangeSourceViewModel();
       var step = new SyringeExchangeStepViewModel(wizard) { NextLinkText = "Next", PreviousLinkText = "Previous" };
-      Assert.True(step.CanGoNextPage);
+      Assert.False(step.CanGoNextPage);
       Assert.False(step.CanGoPreviousPage);
+
+      step.NextPage = new SyringeExchangeStepViewModel(wizard);
+      Assert.True(step.CanGoNextPage);
 
       step.PreviousPage = new SyringeExchangeStepViewModel(wizard);
       step.NextLinkText = null;

@@ -47,7 +47,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
                             catch (Exception ex)
                             {
                                 ExceptionOccured = ex;
-                                logger.Debug("ActivatePageAction Error", ex.Message);
+                                logger.Debug("ActivatePageAction Error {0}", ex.Message);
                                 // The no-tool case is recognised only by exact message text; any
                                 // other message goes to the generic branch.
                                 if (ex.Message == ToolUpdateConfiguration.ERROR_NOTOOL)
@@ -104,7 +104,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
         public DelegateCommand NextCommand { get; private set; }
 
         /// <summary>
-        /// Normal steps derive this from their link text. The value given to the setter only counts
+        /// Normal steps derive this from their link text and next page. The value given to the setter only counts
         /// while IsSmartToolConfiguration is true.
         /// </summary>
         public bool CanGoNextPage
@@ -115,7 +115,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
                     return false;
                 if (!IsSmartToolConfiguration)
                 {
-                    return !string.IsNullOrEmpty(NextLinkText) && (NextPage != null || NextCommand != null);
+                    return !string.IsNullOrEmpty(NextLinkText) && (NextPage != null && NextCommand != null);
                 }
                 return canGoNextPage;
             }

@@ -655,6 +655,10 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
             // the moment the connection is requested.
             this.connecting = true;
             IsBusy = true;
+            // The handle starts signaled. It is reset here, before any waiter is queued, and set
+            // again in the finally block, so a waiting thread is released on success and on
+            // failure alike.
+            this._connectionProcessWaitHandle.Reset();
             ThreadPool.QueueUserWorkItem(o =>
             {
                 // Runs on a pool thread, so status text changes are raised from that thread.
@@ -662,9 +666,6 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
 
                 try
                 {
-                    // The handle starts signaled. It is reset here and set again in the finally
-                    // block, so a waiting thread is released on success and on failure alike.
-                    this._connectionProcessWaitHandle.Reset();
                     Connect();
                     MessageState = Resources.ControlsResources.ToolConfiguration_MessageStateConnected;
                 }

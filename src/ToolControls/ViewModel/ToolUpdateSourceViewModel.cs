@@ -358,8 +358,11 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
 
                 // When the tool holds no NeedleGuideType value, -1 stays and no option is
                 // preselected unless an option carries that value.
-                int needleGuideTypeValue = -1;
-                toolObj.TryGetValue("NeedleGuideType", out needleGuideTypeValue);
+                int needleGuideTypeValue;
+                if (!toolObj.TryGetValue("NeedleGuideType", out needleGuideTypeValue))
+                {
+                    needleGuideTypeValue = -1;
+                }
 
                 // If the description has no NeedleGuideType parameter or enumeration, the
                 // exception is caught and logged at Debug level. The option list then stays empty.
@@ -379,7 +382,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
             }
             catch (Exception ex)
             {
-                logger.Debug("Error getting NeedleGuideType", ex.Message);
+                logger.Debug("Error getting NeedleGuideType {0}", ex.Message);
             }
 
             OnPropertyChanged(() => DetailsSmartSyringeParameters);
@@ -602,7 +605,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
         void ShowDetails(object obj)
         {
             IsShowingGeneral = false;
-            isShowingEditableGeneral = false;
+            IsShowingEditableGeneral = false;
         }
 
         /// <summary>
@@ -611,7 +614,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
         void ShowGeneral(object obj)
         {
             IsShowingGeneral = true;
-            isShowingEditableGeneral = IsToolInHead;
+            IsShowingEditableGeneral = IsToolInHead;
         }
 
         public Tool Tool
@@ -736,6 +739,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
             {
                 this.isShowingEditableGeneral = value;
                 this.OnPropertyChanged("IsShowingEditableGeneral");
+                this.OnPropertyChanged("IsShowingDetails");
             }
         }
 

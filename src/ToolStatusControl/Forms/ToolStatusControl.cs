@@ -32,7 +32,11 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.Forms
         protected override void OnHandleDestroyed(System.EventArgs e)
         {
             base.OnHandleDestroyed(e);
-            this.Dispose();
+            // A handle that is only recreated, after a style change or a new parent, keeps the control.
+            if (!this.RecreatingHandle)
+            {
+                this.Dispose();
+            }
         }
 
         #endregion

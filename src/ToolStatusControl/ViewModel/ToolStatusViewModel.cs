@@ -64,8 +64,6 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
         /// </summary>
         private string locationString = string.Empty;
 
-        private IEnumerable<MachineObjectReference> enumList;
-
         /// <summary>
         /// These parameters are hidden from the lists only when the tool is smart and not generic.
         /// </summary>
@@ -327,6 +325,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
             else
             {
                 this.IsOnePage = true;
+                this.isSmart = false;
             }
 
             this.SetHeader(toolMachineObject);
@@ -455,12 +454,12 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
                             }
                             else if (parameterViewModel is MachineObjectParameterViewModel)
                             {
-                                // References are matched by object name. If nothing matches, the
-                                // value becomes null.
-                                var machineRef = this.enumList.FirstOrDefault(
-                                    x => x.ObjectName.Equals(viewModelValue));
+                                // References are matched by name among the entry's own choices. If
+                                // nothing matches, the value becomes null, which selects "None".
+                                var machineRef = ((MachineObjectParameterViewModel)parameterViewModel).EnumValues.FirstOrDefault(
+                                    x => x.Name.Equals(viewModelValue));
 
-                                parameterViewModel.ParameterValue = machineRef == null ? null : new MachineObjectReferenceEnumHelper(machineRef);
+                                parameterViewModel.ParameterValue = machineRef;
                             }
                             else if (parameterViewModel is QuantitySyringeParameterViewModel)
                             {
@@ -559,6 +558,11 @@ namespace Telbezo.Palplus.Integration.Controls.ToolStatusControl.ViewModel
             // Without a tool description only the smart entries are built.
             if (toolDescription == null)
             {
+                this.HandlingParameterVisibility(this.smartSyringeParameters);
+
+                this.OnPropertyChanged(() => this.DetailsSmartSyringeParameters);
+                this.OnPropertyChanged(() => this.GeneralSmartSyringeParameters);
+                this.OnPropertyChanged(() => this.IsOnePage);
                 return;
             }
 

@@ -22,7 +22,11 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
     protected override void OnHandleDestroyed(EventArgs e)
     {
       base.OnHandleDestroyed(e);
-      this.Dispose();
+      // A handle that is only recreated, after a style change or a new parent, keeps the control.
+      if (!this.RecreatingHandle)
+      {
+        this.Dispose();
+      }
     }
     public void SetConfiguration(UserControlDataPacket configurationPackage)
     {

@@ -33,7 +33,11 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
     protected override void OnHandleDestroyed(EventArgs e)
     {
       base.OnHandleDestroyed(e);
-      this.Dispose();
+      // A handle that is only recreated, after a style change or a new parent, keeps the control.
+      if (!this.RecreatingHandle)
+      {
+        this.Dispose();
+      }
     }
     /// <summary>
     /// Gets or sets whether to show consecutive sample/vial indexes or the IDs from the configuration.

@@ -38,7 +38,11 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
         protected override void OnHandleDestroyed(EventArgs e)
         {
             base.OnHandleDestroyed(e);
-            Dispose();
+            // A handle that is only recreated, after a style change or a new parent, keeps the control.
+            if (!RecreatingHandle)
+            {
+                Dispose();
+            }
         }
 
         public void MeasureDesiredSize()

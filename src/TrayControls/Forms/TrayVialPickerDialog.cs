@@ -47,7 +47,11 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.Forms
         {
             base.OnHandleDestroyed(e);
             // Disposes itself once its handle is destroyed, like the picker control.
-            Dispose();
+            // A handle that is only recreated, after a style change or a new parent, keeps the dialog.
+            if (!RecreatingHandle)
+            {
+                Dispose();
+            }
         }
 
         /// <summary>

@@ -34,7 +34,11 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.Forms
             base.OnHandleDestroyed(e);
             // The control disposes itself once its window handle is destroyed, so it cannot be
             // shown again afterwards.
-            Dispose();
+            // A handle that is only recreated, after a style change or a new parent, keeps the control.
+            if (!RecreatingHandle)
+            {
+                Dispose();
+            }
         }
         
         public void MeasureDesiredSize()
