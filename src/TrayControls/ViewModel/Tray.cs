@@ -266,7 +266,7 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
                     // Each is empty when its type is null.
                     var builder = new System.Text.StringBuilder();
                     builder.AppendLine(this.TrayType != null ? this.TrayType.Name : string.Empty);
-                    builder.Append(Slot.VialType != null ? Slot.VialType.Name : string.Empty);
+                    builder.Append(Slot != null && Slot.VialType != null ? Slot.VialType.Name : string.Empty);
                     return builder.ToString();
                 }
                 else

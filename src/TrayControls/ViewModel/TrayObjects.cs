@@ -84,7 +84,7 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
         }
 
         /// <summary>
-        /// No-op when no history was ever added.
+        /// No-op when no history was ever added. The selected entry goes with the history.
         /// </summary>
         internal void ClearHistory()
         {
@@ -95,6 +95,7 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.ViewModel
 
             history.Clear();
             Notify("History");
+            SelectedHistoryEntry = null;
         }
 
         /// <summary>

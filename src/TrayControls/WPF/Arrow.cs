@@ -58,8 +58,8 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.WPF
         }
 
         /// <summary>
-        /// Any parameter change only drops the cached geometry. DefiningGeometry rebuilds it on the
-        /// next access.
+        /// Any parameter change drops the cached geometry and asks for a new measure and render.
+        /// DefiningGeometry rebuilds it on the next access.
         /// </summary>
         private static void HandleParametersUpdated(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -67,6 +67,8 @@ namespace Telbezo.Palplus.Integration.Controls.TrayControls.WPF
             if (a != null)
             {
                 a.arrowGeometry = null;
+                a.InvalidateMeasure();
+                a.InvalidateVisual();
             }
         }
 

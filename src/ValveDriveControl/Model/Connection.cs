@@ -178,13 +178,10 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.Model
                 if (IsUsedByEditor)
                 {
                     // With no previous type, isEditingConnection keeps its current value, which
-                    // the editor constructor sets to true.
+                    // the editor constructor sets to true. Otherwise only a changed type resets.
                     if (type != null)
                     {
-                        if (!type.Equals(value))
-                        {
-                            isEditingConnection = true;
-                        }
+                        isEditingConnection = !type.Equals(value);
                     }
 
                     // An unselected connection keeps its old type. The Type notification below

@@ -213,6 +213,7 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.ViewModel
                 }
                 valveDrivesControl.ValveDrivesViewModel.ConfigurationsChanged -= ValveDrivesViewModel_ConfigurationsChanged;
                 OnPropertyChanged("ConfigurationDatas");
+                OnPropertyChanged("IsTubingSelectionCollapsed");
             }
         }
         #endregion
