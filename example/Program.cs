@@ -57,8 +57,8 @@ namespace PalPlusControls.Example
       var valveDrives = new ValveDrivesControl();
       this.toolConfiguration.SetConfiguration(tools);
       this.syringeExchange.SetConfiguration(tools);
-      // While the instrument runs, the host hands the collected data to toolStatus.Update, trayStatus.Update and
-      // valveDrives.Update.
+      // A host whose instrument runs hands the collected data to toolStatus.Update, trayStatus.Update and
+      // valveDrives.Update; this instrument does not run, so the status pages show what the model holds.
       toolStatus.SetConfiguration(tools);
       this.traySelection.SetConfiguration(this.trays);
       this.traySetup.SetConfiguration(this.trays);

@@ -72,6 +72,8 @@ namespace Telbezo.Palplus.Integration.Controls.Wpf
 
 		public void MeasureDesiredSize()
 		{
+			// WPF skips a measure pass whose constraint is unchanged; the 1x1 pass makes the unbounded one run again.
+			Measure(new Size(1, 1));
 			Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
 		}
 	}

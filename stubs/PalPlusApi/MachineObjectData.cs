@@ -80,6 +80,22 @@ namespace Telbezo.Palplus.PalPlusApi
     }
 
     /// <summary>
+    /// This object or the one below it with that id; null when there is none.
+    /// </summary>
+    internal MachineObjectData Find(Guid objectId)
+    {
+      return this.SelfAndDescendants().FirstOrDefault(o => o.ObjectId == objectId);
+    }
+
+    /// <summary>
+    /// The typed views T of this object and those below it whose description is T's.
+    /// </summary>
+    internal IEnumerable<T> ModelObjects<T>() where T : MachineObjectData
+    {
+      return this.SelfAndDescendants().Select(o => o.ToModelObject<T>()).Where(o => o != null);
+    }
+
+    /// <summary>
     /// Throws PalException for a parameter the object does not hold.
     /// </summary>
     public IParameter GetParameter(string parameterName)

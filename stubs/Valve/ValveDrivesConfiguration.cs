@@ -16,7 +16,7 @@ namespace Telbezo.Palplus.Integration.Driver.Controls.ValveDriveConfigurations
     protected internal override void Load(UserControlDataPacket packet)
     {
       base.Load(packet);
-      this.ValveDrives = packet.Instrument.SelfAndDescendants().Select(o => o.ToModelObject<ValveDrive>()).Where(d => d != null).ToList();
+      this.ValveDrives = packet.Instrument.ModelObjects<ValveDrive>().ToList();
       object saved;
       this.TubingConfigurations = packet.Settings.TryGetValue("TubingConfigurations", out saved) ? ((IEnumerable<string>)saved).ToList() : new List<string>();
     }

@@ -33,7 +33,7 @@ namespace PalPlusControls.Tests.Scheduler
         new JobTiming(Job1, Sample1, Start, TimeSpan.FromMinutes(5)),
         new JobTiming(Job2, Sample1, Start.AddMinutes(5), TimeSpan.FromMinutes(2)),
       });
-      Process(processor, "InitSchedule", new List<object> { Start, timing, SampleExecutionStatus.Waiting, "Running batch" });
+      Process(processor, "InitSchedule", new List<object> { Start, timing, SampleExecutionStatus.Running, "Running batch" });
       return processor.Model;
     }
 
@@ -47,7 +47,7 @@ namespace PalPlusControls.Tests.Scheduler
       Assert.Equal(Start, model.OverlappingStatus.SystemTime);
       Assert.Equal(new[] { Job1, Job2 }, model.OverlappingStatus.Jobs.Select(j => j.JobId));
       Assert.Equal(Start.AddMinutes(7), model.OverlappingStatus.Jobs[1].End);
-      Assert.All(model.OverlappingStatus.Jobs, j => Assert.Equal(JobState.Queued, j.State));
+      Assert.All(model.OverlappingStatus.Jobs, j => Assert.Equal(JobState.Running, j.State));
 
       Assert.Throws<ArgumentOutOfRangeException>(() => Process(processor, "Unknown", null));
     }
@@ -66,7 +66,7 @@ namespace PalPlusControls.Tests.Scheduler
       }));
       Process(processor, "OnSampleStateChanged", new SampleStateChangedEventArgs(Sample2, SampleExecutionStatus.Failed));
 
-      Assert.Equal(new[] { JobState.Done, JobState.Queued, JobState.Error }, chart.Jobs.Select(j => j.State).ToArray());
+      Assert.Equal(new[] { JobState.Done, JobState.Running, JobState.Error }, chart.Jobs.Select(j => j.State).ToArray());
       Assert.Equal(Start.AddMinutes(6), chart.Jobs[1].Start);
 
       Process(processor, "InitSchedule", new List<object> { null, new TimingInformation(new JobTiming[0]), SampleExecutionStatus.Running, null });

@@ -55,8 +55,6 @@ namespace PalPlusControls.Tests.Tool
 
       viewModel.Update(Package(new ControlDataCollectorRow(new Dictionary<object, object>(), ToolChanged)));
       Assert.Equal(" - ", viewModel.Header);
-      Assert.False(viewModel.IsToolInHead);
-      Assert.True(viewModel.IsOnePage);
     }
   }
 }

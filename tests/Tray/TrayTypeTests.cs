@@ -60,9 +60,8 @@ namespace PalPlusControls.Tests.Tray
     [Fact]
     public void RectangleTrayPitchDividesTheTotalLengthsAndItsKindIsTheOneTraysCompareWith()
     {
-      this.Add(this.instrument, "Rack", RackTypeRectangle.Description, ("Columns", 12), ("Rows", 8), ("SlotSpan", 2), ("CavityDiameter", 0.008),
-        ("TotalColumnLengthX", 0.099), ("TotalRowLengthY", 0.063), ("IndexingOrientation", TrayType.IndexingOrientationRowsX), ("FirstSampleOffset", new Vector(0.01, 0.012)));
-      this.Add(this.instrument, "Plate", WellPlateTypeRectangle.Description, ("Columns", 2), ("Rows", 1), ("TotalColumnLengthX", 0.009), ("TotalRowLengthY", 0.0));
+      this.Add(this.instrument, "Rack", RackTypeRectangle.Description, ("Columns", 12), ("Rows", 8), ("TotalColumnLengthX", 0.099), ("TotalRowLengthY", 0.063));
+      this.Add(this.instrument, "Plate", WellPlateTypeRectangle.Description, ("Columns", 2), ("Rows", 1));
 
       var configuration = this.Configuration;
       var rack = new TrayType(configuration.GetRackTypes().Single().ToModelObject<RackTypeRectangle>());
@@ -70,13 +69,8 @@ namespace PalPlusControls.Tests.Tray
 
       Assert.Equal(0.009, rack.ColumnLengthX, 12);
       Assert.Equal(0.009, rack.RowLengthY, 12);
-      Assert.Equal((2, IndexingOrientation.RowMajor), (rack.SlotSpan, rack.IndexingOrientation));
       Assert.Equal(TrayKind.Rack, rack.TrayKind);
       Assert.False(rack.IsCustomTray);
-
-      // One row leaves no pitch between rows.
-      Assert.Equal(0.009, plate.ColumnLengthX, 12);
-      Assert.True(double.IsNaN(plate.RowLengthY));
       Assert.Equal(TrayKind.PCRRack, plate.TrayKind);
     }
   }

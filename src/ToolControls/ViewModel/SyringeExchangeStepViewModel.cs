@@ -115,7 +115,7 @@ namespace Telbezo.Palplus.Integration.Controls.ToolControls.ViewModel
                     return false;
                 if (!IsSmartToolConfiguration)
                 {
-                    return !string.IsNullOrEmpty(NextLinkText) && (NextPage != null && NextCommand != null);
+                    return !string.IsNullOrEmpty(NextLinkText) && NextPage != null;
                 }
                 return canGoNextPage;
             }

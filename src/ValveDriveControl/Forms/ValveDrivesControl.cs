@@ -78,6 +78,10 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.Forms
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                control.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -17,7 +17,14 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.WPF
         {
             InitializeComponent();
             DataContext = viewModel = new ValveDriveViewModelLoader(valveDrives);
-            Unloaded += (sender, args) => viewModel.Dispose();
+        }
+
+        /// <summary>
+        /// Releases the diagram's view model; the Forms host calls it when it is disposed.
+        /// </summary>
+        public void Dispose()
+        {
+            viewModel.Dispose();
         }
 
         public void SetConfiguration(UserControlDataPacket configurationPacket)

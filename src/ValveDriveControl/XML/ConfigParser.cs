@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Xml.Linq;
 using Telbezo.Palplus.Integration.Controls.ValveDriveControl.Model;
@@ -18,7 +19,8 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.XML
     public static class ConfigParser
     {
         /// <summary>
-        /// Throws on malformed XML, a missing Row or Column and a port that is not a number.
+        /// Throws on malformed XML, a missing Row or Column, a port that is not a number and a connection without a
+        /// Type.
         /// </summary>
         public static ConfigurationData ParseConfiguration(string configuration)
         {
@@ -36,7 +38,7 @@ namespace Telbezo.Palplus.Integration.Controls.ValveDriveControl.XML
                 ConnectionConfigurations = root.Elements("Connection").Select(connection => new Connection(
                     (string) connection.Attribute("StartValveDrive") ?? string.Empty, (int?) connection.Attribute("StartPort"),
                     (string) connection.Attribute("TargetValveDrive") ?? string.Empty, (int?) connection.Attribute("TargetPort"),
-                    (string) connection.Attribute("Type"))).ToList(),
+                    (string) connection.Attribute("Type") ?? throw new FormatException("A connection has no Type."))).ToList(),
                 IsValid = true
             };
         }

@@ -52,7 +52,7 @@ namespace Telbezo.Palplus.PalPlusApi
 
     public IMachineObjectData GetMachineObject(Guid objectId)
     {
-      var found = this.instrument.SelfAndDescendants().FirstOrDefault(o => o.ObjectId == objectId);
+      var found = this.instrument.Find(objectId);
       if (found == null)
       {
         throw new PalException("The instrument has no object " + objectId + ".");
@@ -75,7 +75,7 @@ namespace Telbezo.Palplus.PalPlusApi
       {
         foreach (var reference in o.Parameters.Select(p => p.Value).OfType<MachineObjectReference>())
         {
-          if (!this.instrument.SelfAndDescendants().Any(t => t.ObjectId == reference.ObjectId))
+          if (this.instrument.Find(reference.ObjectId) == null)
           {
             throw new PalException("Plausibility check failed: " + o.Name + " refers to the missing " + reference.Address + ".");
           }

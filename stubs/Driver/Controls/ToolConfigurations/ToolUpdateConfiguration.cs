@@ -23,7 +23,7 @@ namespace Telbezo.Palplus.Integration.Driver.Controls.ToolConfigurations
       object tool;
       packet.Settings.TryGetValue("Tool", out tool);
       this.instrument = packet.Instrument;
-      this.Robot = this.instrument.SelfAndDescendants().Select(o => o.ToModelObject<Robot>()).FirstOrDefault(r => r != null);
+      this.Robot = this.instrument.ModelObjects<Robot>().FirstOrDefault();
       this.ReadTool(this.instrument.SelfAndDescendants().FirstOrDefault(o => o.GetReference().Address == (string)tool));
     }
 

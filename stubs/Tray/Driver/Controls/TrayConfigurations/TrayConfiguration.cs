@@ -28,7 +28,7 @@ namespace Telbezo.Palplus.Integration.Driver.Controls.TrayConfigurations
 
     public IEnumerable<TrayContainer> GetTrayContainers()
     {
-      return this.Objects(TrayContainer.Description).Select(o => o.ToModelObject<TrayContainer>()).ToList();
+      return this.Packet.Instrument.ModelObjects<TrayContainer>().ToList();
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ namespace Telbezo.Palplus.Integration.Driver.Controls.TrayConfigurations
 
     private MachineObjectData Find(MachineObjectReference reference)
     {
-      return this.Packet.Instrument.SelfAndDescendants().First(o => o.ObjectId == reference.ObjectId);
+      return this.Packet.Instrument.Find(reference.ObjectId);
     }
 
     private IEnumerable<MachineObjectData> Objects(params IMachineObjectDescriptionData[] descriptions)
